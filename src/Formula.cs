@@ -174,7 +174,7 @@ namespace RealCoordinatesCalculation
                 decimal index = 1 +
                                DecimalMath.DecimalEx.Pow(10, -8) *
                                ((8342.13m + 2406030m / (130 - DecimalMath.DecimalEx.Pow(1 / lambda, 2)) + 15997m / (38.9m - DecimalMath.DecimalEx.Pow(1m / lambda, 2))) * pc *
-                                1.38739m * DecimalMath.DecimalEx.Pow(10, -3) * (1 + pc * 133.332m * (6.13m - 0.100m * tc) * DecimalMath.DecimalEx.Pow(10, -9)) / (1 + 0.0036610m * tc) -
+                                1.38739m * DecimalMath.DecimalEx.Pow(10, -3) * (1 + pc * 133.322m * (6.13m - 0.100m * tc) * DecimalMath.DecimalEx.Pow(10, -9)) / (1 + 0.0036610m * tc) -
                                 f * 133.322m * DecimalMath.DecimalEx.Pow(10, -3) * (42.92m - 0.343m * DecimalMath.DecimalEx.Pow(1 / lambda, 2)));
                 return index;
             }

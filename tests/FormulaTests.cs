@@ -6,6 +6,15 @@ namespace RealCoordinatesCalculation.Tests;
 public class FormulaTests
 {
     [Fact]
+    public void ChamberIndex_AgreesWithAirIndexForTheSameAir()
+    {
+        var air = Formula.CalculateAirCoefficient(50, 760, 20, 1.55m);
+        var chamber = Formula.CalculateRefractiveOfAirInsideChamber(Formula.FA(50, 20), 760, 20, 1.55m);
+
+        Assert.True(System.Math.Abs(air - chamber) < 1e-18m, $"air {air}, chamber {chamber}");
+    }
+
+    [Fact]
     public void AirIndex_IsMinusOneWhenLambdaIsZero()
     {
         Assert.Equal(-1, Formula.CalculateAirCoefficient(50, 760, 20, 0));
