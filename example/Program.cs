@@ -15,7 +15,7 @@ var ball = new Vector3D(50, 50, 350);
 var core = new CalculateVectorCore(settings);
 
 var measured = new List<Vector3D> { new Vector3D(0, 0, 408), new Vector3D(512, 0, 384), new Vector3D(-100, 200, 900) };
-var real = core.CalculateDataCollection(measured, ballInMirror, ball);
+var real = core.CalculateDataCollection(measured, ball, ballInMirror);
 for (int i = 0; i < measured.Count; i++)
 {
     Console.WriteLine($"measured {measured[i]}  ->  real {real[i]}");

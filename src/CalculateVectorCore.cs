@@ -37,9 +37,9 @@ namespace RealCoordinatesCalculation
             List<Vector3D> vectors = coordinatesTargets.ToList();
             for (int i = 0; i < coordinatesTargets.Count; i++)
             {
-                // The second and third arguments fill ReCalculateVector's mirror-sphere and sphere
-                // parameters in that order.
-                vectors[i] = ReCalculateVector(coordinatesTargets[i], coordinatesBall, coordinatesBallInMirror);
+                // The sphere and its mirror image fill ReCalculateVector's sphere and mirror-sphere
+                // parameters of the same names.
+                vectors[i] = ReCalculateVector(coordinatesTargets[i], coordinatesBallInMirror, coordinatesBall);
             }
 
             return vectors;

@@ -43,14 +43,14 @@ public class CalculateVectorCoreTests
         var core = new CalculateVectorCore(HandSolvedScene());
         var targets = new List<Vector3D> { new Vector3D(0, 0, 408), new Vector3D(512, 0, 384) };
 
-        var result = core.CalculateDataCollection(targets, BallInMirror, Ball);
+        var result = core.CalculateDataCollection(targets, coordinatesBall: Ball, coordinatesBallInMirror: BallInMirror);
 
         Assert.Equal(2, result.Count);
         AssertClose(new Vector3D(0, 0, 400), result[0]);
         AssertClose(new Vector3D(498, 0, 384), result[1]);
         Assert.Equal(new Vector3D(0, 0, 408), targets[0]);
         Assert.Equal(new Vector3D(512, 0, 384), targets[1]);
-        Assert.Empty(core.CalculateDataCollection(new List<Vector3D>(), BallInMirror, Ball));
+        Assert.Empty(core.CalculateDataCollection(new List<Vector3D>(), Ball, BallInMirror));
     }
 
     [Fact]
