@@ -193,11 +193,11 @@ namespace RealCoordinatesCalculation
 
             // For unit vectors, |eta_a × mt| equals sin of the incidence angle. Its sign is lost,
             // so the direction of bending comes from g.
-            var s_bet3 = Vector3D.Length(eta_a.Y * mt.Z - eta_a.Z * mt.Y, eta_a.Z * mt.X - eta_a.X * mt.Z,
+            var s_bet1 = Vector3D.Length(eta_a.Y * mt.Z - eta_a.Z * mt.Y, eta_a.Z * mt.X - eta_a.X * mt.Z,
                 eta_a.X * mt.Y - eta_a.Y * mt.X);//Вычисление синуса угла падения на стекло Sin(β1) (13)
             if (option.IsDebug)
             {
-                this.Notify?.Invoke($"[S_beta_1 (13)] Вычисление синуса угла падения на стекло Sin(β1): {s_bet3}");
+                this.Notify?.Invoke($"[S_beta_1 (13)] Вычисление синуса угла падения на стекло Sin(β1): {s_bet1}");
             }
 
             // Removes the normal component from eta_a, leaving the in-plane direction of
@@ -208,7 +208,7 @@ namespace RealCoordinatesCalculation
                 this.Notify?.Invoke($"[g_ x,y,z (14)]Вычисление координат вспомогательного вектора g для построения локальной системы координат: {g}");
             }
 
-            // At normal incidence g is zero before normalizing. s_bet3 is 0 in that case, so g is
+            // At normal incidence g is zero before normalizing. s_bet1 is 0 in that case, so g is
             // then multiplied by zero in step (16).
             g = g.Normalize();//(15)
             if (option.IsDebug)
@@ -218,7 +218,7 @@ namespace RealCoordinatesCalculation
 
             // Applies Snell's law at the front face: sin in glass = na/NG * sin β1. For example,
             // na=1.0003, NG=1.5 and sinβ1=0.3 give about 0.2001.
-            Vector3D eta_g = Formula.CalculateDirectionVectorInGlass(g, na.Value / option.NG * s_bet3, mt);//eta_g (16)
+            Vector3D eta_g = Formula.CalculateDirectionVectorInGlass(g, na.Value / option.NG * s_bet1, mt);//eta_g (16)
             if (option.IsDebug)
             {
                 this.Notify?.Invoke($"[eta_g x,y,z (16)]Вычисление координат направляющего вектора ηg в толще стекла: {eta_g}");
@@ -300,10 +300,10 @@ namespace RealCoordinatesCalculation
 
             // Sine of the incidence angle at the back face, found from the cross product of unit
             // vectors as in step (13).
-            var s_bet1 = Vector3D.Length(eta_g.Y * m_r.Z - eta_g.Z * m_r.Y, eta_g.Z * m_r.X - eta_g.X * m_r.Z, eta_g.X * m_r.Y - eta_g.Y * m_r.X);//(27)
+            var s_bet3 = Vector3D.Length(eta_g.Y * m_r.Z - eta_g.Z * m_r.Y, eta_g.Z * m_r.X - eta_g.X * m_r.Z, eta_g.X * m_r.Y - eta_g.Y * m_r.X);//(27)
             if (option.IsDebug)
             {
-                this.Notify?.Invoke($"[S_beta_3 (27)]Вычисление длины пути, пройденного лучом в толще стекла lc: {s_bet1}");
+                this.Notify?.Invoke($"[S_beta_3 (27)]Вычисление длины пути, пройденного лучом в толще стекла lc: {s_bet3}");
             }
 
             // The unit in-plane direction u gives the tangential direction for the second
@@ -322,7 +322,7 @@ namespace RealCoordinatesCalculation
 
             // Second Snell refraction, from glass into the chamber. It becomes undefined when
             // NG/nc * sin exceeds 1.
-            Vector3D eta_c = Formula.CalculateDirectionBeamInCamera(m_r, u, option.NG, nc.Value, s_bet1);//(30)
+            Vector3D eta_c = Formula.CalculateDirectionBeamInCamera(m_r, u, option.NG, nc.Value, s_bet3);//(30)
             if (option.IsDebug)
             {
                 this.Notify?.Invoke($"[eta_c_ x,y,z (30)] Вычисление координат направляющего вектора в атмосфере вакуумной камеры: {eta_c}");
