@@ -97,24 +97,24 @@ namespace RealCoordinatesCalculation
 
             // The outside-air water-vapour pressure is always computed, even when NA is given,
             // because the chamber humidity below depends on it.
-            var ha = Formula.FA(option.HA, option.TA);//(2)
+            var fa = Formula.FA(option.HA, option.TA);//(2)
             if (option.IsDebug)
             {
-                this.Notify?.Invoke($"[fa (2)] Вычисление парциального давления паров воды в воздухе в окрестности лазерного радара: {ha}");
+                this.Notify?.Invoke($"[fa (2)] Вычисление парциального давления паров воды в воздухе в окрестности лазерного радара: {fa}");
             }
 
-            var tempHa0 = Formula.F0C(option.TC);//(3)
+            var f0c = Formula.F0C(option.TC);//(3)
             if (option.IsDebug)
             {
-                this.Notify?.Invoke($"[f0c (3)] Вычисление равновесного давления насыщенных паров воды в камере: {tempHa0}");
+                this.Notify?.Invoke($"[f0c (3)] Вычисление равновесного давления насыщенных паров воды в камере: {f0c}");
             }
 
             // The chamber vapour pressure is the smaller of the outside partial pressure and the
             // chamber saturation pressure, scaled by PC/PA.
-            var hc = Formula.FC(tempHa0, ha, option.PC, option.PA);//(4)
+            var fc = Formula.FC(f0c, fa, option.PC, option.PA);//(4)
             if (option.IsDebug)
             {
-                this.Notify?.Invoke($"[fc (4)] Вычисление парциального давления водяных паров в камере: {hc}");
+                this.Notify?.Invoke($"[fc (4)] Вычисление парциального давления водяных паров в камере: {fc}");
             }
 
             //Вычисление показателя преломления воздуха nc
@@ -122,12 +122,12 @@ namespace RealCoordinatesCalculation
             {
                 if (option.IsDebug)
                 {
-                    this.Notify?.Invoke($"[nc] Параметр не указан, рассчитываю его с помощью параметров FС:{hc} PC:{option.PC} TC:{option.TC} Lambda:{option.Lambda}");
+                    this.Notify?.Invoke($"[nc] Параметр не указан, рассчитываю его с помощью параметров FС:{fc} PC:{option.PC} TC:{option.TC} Lambda:{option.Lambda}");
                 }
 
                 // Fills nc only when NC is absent. Both na and nc are non-null from here on, which
                 // lets .Value be read below.
-                nc = Formula.CalculateRefractiveOfAirInsideChamber(hc, option.PC, option.TC, option.Lambda);
+                nc = Formula.CalculateRefractiveOfAirInsideChamber(fc, option.PC, option.TC, option.Lambda);
             }
 
             if (option.IsDebug)
