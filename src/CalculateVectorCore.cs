@@ -226,21 +226,21 @@ namespace RealCoordinatesCalculation
 
             // Direction from the origin toward the calibration sphere, used to find where its
             // reflection lies on the glass.
-            var m = coordinatesBall_M2.Normalize();//(17)
+            var eta_m = coordinatesBall_M2.Normalize();//(17)
             if (option.IsDebug)
             {
-                this.Notify?.Invoke($"[eta_m x,y,z (17)]Вычисление координат направляющего вектора ηm при калибровке положения фронтальной плоскости стекла по отражению калибровочной сферы в отражении: {m}");
+                this.Notify?.Invoke($"[eta_m x,y,z (17)]Вычисление координат направляющего вектора ηm при калибровке положения фронтальной плоскости стекла по отражению калибровочной сферы в отражении: {eta_m}");
             }
 
             // Finds the point where the line of sight to the sphere meets the front face. It
             // anchors the back face in step (24).
-            var pm = Formula.GetProjectionPointOnPlane(m, frontalSurfaceGlass);//(18)
+            var pm = Formula.GetProjectionPointOnPlane(eta_m, frontalSurfaceGlass);//(18)
             if (option.IsDebug)
             {
                 this.Notify?.Invoke($"[P_m_ x,y,z (18)]Вычисление координат центра отражающей поверхности Pm: {pm}");
             }
 
-            var ft = Formula.CalculateTangentVectorSurfaceGlass(m, mt);//ft (19)
+            var ft = Formula.CalculateTangentVectorSurfaceGlass(eta_m, mt);//ft (19)
             if (option.IsDebug)
             {
                 this.Notify?.Invoke($"[ft_ x,y,z (19)]Вычисление координат вспомогательного вектора f для построения локальной системы координат: {ft}");
@@ -252,11 +252,11 @@ namespace RealCoordinatesCalculation
                 this.Notify?.Invoke($"[f_ x,y,z (20)] Нормирование вектора f на единицу: {f}");
             }
 
-            // Overwrites the earlier g with m × mt. From here g is the second in-plane axis of the
+            // Overwrites the earlier g with eta_m × mt. From here g is the second in-plane axis of the
             // frame tied to the sphere's sight line.
-            g.X = m.Y * mt.Z - m.Z * mt.Y;
-            g.Y = m.Z * mt.X - m.X * mt.Z;
-            g.Z = m.X * mt.Y - m.Y * mt.X;//g (21)
+            g.X = eta_m.Y * mt.Z - eta_m.Z * mt.Y;
+            g.Y = eta_m.Z * mt.X - eta_m.X * mt.Z;
+            g.Z = eta_m.X * mt.Y - eta_m.Y * mt.X;//g (21)
             if (option.IsDebug)
             {
                 this.Notify?.Invoke($"[g_ x,y,z (21)] Вычисление координат вспомогательного вектора g для построения локальной системы координат: {g}");
