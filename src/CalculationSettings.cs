@@ -9,7 +9,7 @@ namespace RealCoordinatesCalculation
         /// <summary>
         /// Расчитанные с помощью тех. плотности окружающего воздуха
         /// </summary>
-        public decimal? NA { get; init; } = null!;
+        public decimal? NA { get; init; }
 
         /// <summary>
         /// Коэффициент преломления стекла
@@ -19,7 +19,7 @@ namespace RealCoordinatesCalculation
         /// <summary>
         /// Коэффициент преломления камеры с помощью тех. плотности среды внутри камеры
         /// </summary>
-        public decimal? NC { get; init; } = null!;
+        public decimal? NC { get; init; }
         /// <summary>
         /// Alpha and Beta are angles in degrees, converted to radians in
         /// CalculateNormalReverseSideGlass.
