@@ -51,10 +51,9 @@ namespace RealCoordinatesCalculation
             Vector3D coordinatesBallInMirror, 
             Vector3D coordinatesBall)
         {
-            coordinatesTarget = ReCalculateVector(coordinatesTarget,
+            return ReCalculateVector(coordinatesTarget,
                 coordinatesBallInMirror,
                 coordinatesBall);
-            return coordinatesTarget;
         }
 
         /// <summary>
